@@ -185,12 +185,13 @@ public static class MenuScene
             return;
         }
         GameObject target = GameObject.Find(words[words.Length - 2]);
-        Button button = target == null ? null : target.GetComponent<Button>();
         if (target == null)
         {
             Debug.Log("No active object " + words[words.Length - 2]);
+            return;
         }
-        else if (words.Length == 3)
+        Button button = target.GetComponent<Button>();
+        if (words.Length == 3)
         {
             target.SendMessage("onGrag", new PointerEventData { delta = new Vector2(float.Parse(words[2]), 0) });
         }

@@ -226,8 +226,9 @@ public class Game : MonoBehaviour
         GameObject screen = GameObject.Find("BeforeBattle");
         if (screen != null)
         {
-            screen.GetComponent<BeforeBattle>().init();
-            screen.GetComponent<BeforeBattle>().onShowRewardAdd();
+            BeforeBattle beforeBattle = screen.GetComponent<BeforeBattle>();
+            beforeBattle.init();
+            beforeBattle.onShowRewardAdd();
         }
     }
 }
