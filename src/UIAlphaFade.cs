@@ -37,7 +37,7 @@ public class UIAlphaFade : MonoBehaviour
             // example to about 1.01, before turning back.
             if (color.a < 0.3f || color.a > 1)
             {
-                isAlpha = !isAlpha;
+                isAlpha = color.a > 1;
             }
 
             obj.color = color;

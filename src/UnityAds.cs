@@ -71,8 +71,8 @@ public class UnityAds : MonoBehaviour
     }
 
     /// <summary>
-    /// Cached readiness: once true, IsRewardReady returns it without querying the networks until a
-    /// ShowRewardAdd branch clears it.
+    /// Cached readiness: once true, IsRewardReady returns it without querying the networks until
+    /// ShowRewardAdd clears it, whether or not an ad was shown.
     /// </summary>
     static bool lastRewardReady = false;
     public static void ShowRewardAdd()
@@ -93,6 +93,10 @@ public class UnityAds : MonoBehaviour
         else if(Vungle.isAdvertAvailable() && isVungle)
         {
             Vungle.playAd(false, "", 6);
+            lastRewardReady = false;
+        }
+        else
+        {
             lastRewardReady = false;
         }
     }
