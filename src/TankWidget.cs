@@ -32,7 +32,7 @@ public class TankWidget : MonoBehaviour
         tankImage.sprite = Resources.Load<Sprite>(path);
         levelT.text = Game.getRomeLevel(tank.infoTank.level);
         nameT.text = Localization.instance.Get(tank.infoTank.name);
-        setEnable((tank.isOpen == 1) ? true : false);
+        setEnable(tank.isOpen == 1);
 
         if (tank.isOpen == 1 && tank.grade < 3)
         {
@@ -72,7 +72,7 @@ public class TankWidget : MonoBehaviour
         {
             GetComponent<Image>().sprite = greenS;
             // Grades 0 to 3 map to a fill of 0 to 1; for example, grade 2 fills two thirds.
-            starFillImage.fillAmount = (tank.grade) / 3f;
+            starFillImage.fillAmount = tank.grade / 3f;
         }
         else
         {
