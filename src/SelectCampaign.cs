@@ -31,9 +31,9 @@ public class SelectCampaign : MonoBehaviour
         foreach(Campaign camp in Game.instance.campaigns)
         {
             // Campaign type values start at 1, so type 1 maps to buttons[0].
-            GameObject butt = buttons[(byte)camp.campaignType -1];
-            butt.transform.FindChild("Text").GetComponent<Text>().color = Color.white;
-            butt.transform.FindChild("Mask").gameObject.SetActive(false);
+            GameObject button = buttons[(byte)camp.campaignType -1];
+            button.transform.FindChild("Text").GetComponent<Text>().color = Color.white;
+            button.transform.FindChild("Mask").gameObject.SetActive(false);
         }
     }
 

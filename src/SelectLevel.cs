@@ -13,13 +13,13 @@ public class SelectLevel : MonoBehaviour
     {
         // Campaign and tank type enum values start at 1, so subtracting 1 turns them into list
         // indices.
-        TankTypeCampaign campaign = Game.instance.campaigns[(byte)Game.instance.currentCampaign - 1].tankTypeCampaigns[(byte)Game.instance.currentTankType -1];
+        TankTypeCampaign tankTypeCampaign = Game.instance.campaigns[(byte)Game.instance.currentCampaign - 1].tankTypeCampaigns[(byte)Game.instance.currentTankType -1];
         // Slot i searches for the level with id i+1, so slot 0 shows level 1. A slot with no
         // matching level in the list is locked and shows the number i+1.
         for (int i = 0; i <  15; i++)
         {
             bool match = false;
-            foreach(Level level in campaign.levels)
+            foreach(Level level in tankTypeCampaign.levels)
             {
                 if(level.id == i + 1)
                 {

@@ -15,9 +15,9 @@ public class TPGrageble : MonoBehaviour
         tankContainer = GameObject.FindGameObjectWithTag("TankContainer").transform;
     }
 
-    public void onGrag(BaseEventData ped)
+    public void onGrag(BaseEventData eventData)
     {
-        float d = ((PointerEventData)ped).delta.x * speed;
-        tankContainer.Rotate(0, -d, 0);
+        float angle = ((PointerEventData)eventData).delta.x * speed;
+        tankContainer.Rotate(0, -angle, 0);
     }
 }

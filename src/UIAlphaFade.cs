@@ -7,24 +7,24 @@ using UnityEngine;
 
 public class UIAlphaFade : MonoBehaviour
 {
-    MaskableGraphic obj;
+    MaskableGraphic graphic;
     Color color;
-    bool isAlpha = false;
+    bool isFadingOut = false;
     void Start()
     {
-        obj = GetComponent<Image>();
-        if(obj == null)
+        graphic = GetComponent<Image>();
+        if(graphic == null)
         {
-            obj = GetComponent<Text>();
+            graphic = GetComponent<Text>();
         }
-        color = obj.color;
+        color = graphic.color;
     }
 
     void Update()
     {
-        if (obj)
+        if (graphic)
         {
-            if (isAlpha)
+            if (isFadingOut)
             {
                 color.a -= 0.7f * Time.deltaTime;
             }
@@ -37,10 +37,10 @@ public class UIAlphaFade : MonoBehaviour
             // example to about 1.01, before turning back.
             if (color.a < 0.3f || color.a > 1)
             {
-                isAlpha = color.a > 1;
+                isFadingOut = color.a > 1;
             }
 
-            obj.color = color;
+            graphic.color = color;
         }
     }
 

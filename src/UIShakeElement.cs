@@ -9,21 +9,21 @@ public class UIShakeElement : MonoBehaviour
     public float speed = 1;
     public float amplitudeRotation = 45;
     public bool isActive = true;
-    float rand;
+    float phase;
 
     void Start()
     {
         // A random phase keeps several shaking icons from moving in step.
-        rand = Random.Range(0f, 3.14f);
+        phase = Random.Range(0f, 3.14f);
     }
 
     void Update()
     {
         if (isActive)
         {
-            Vector3 r = transform.eulerAngles;
-            r.z = amplitudeRotation*Mathf.Sin((Time.time + rand) * speed);
-            transform.eulerAngles = r;
+            Vector3 angles = transform.eulerAngles;
+            angles.z = amplitudeRotation*Mathf.Sin((Time.time + phase) * speed);
+            transform.eulerAngles = angles;
         }else
         {
             if (transform.localEulerAngles.z != 0)

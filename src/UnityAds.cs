@@ -51,11 +51,11 @@ public class UnityAds : MonoBehaviour
         GameObject.Find("Canvas").GetComponent<AudioSource>().Pause();
     }
 
-    void VungleOnAdFinishedEvent(AdFinishedEventArgs obj)
+    void VungleOnAdFinishedEvent(AdFinishedEventArgs args)
     {
         GameObject.Find("Canvas").GetComponent<AudioSource>().Play();
         // Only a completed view grants the reward; a skipped video just resumes the music.
-        if(obj.IsCompletedView)
+        if(args.IsCompletedView)
         {
             Game.instance.rewardUser();
         }
