@@ -375,16 +375,11 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { sound("plays", true); }
-        public void Pause() { sound("pauses", false); }
-        public void Stop() { sound("stops", false); }
+        public void Play() { sound("plays"); }
+        public void Pause() { sound("pauses"); }
+        public void Stop() { sound("stops"); }
 
-        void sound(string what, bool playing)
-        {
-            Debug.Log("Sound of " + gameObject.name + " " + what);
-            isPlaying = playing;
-        }
+        void sound(string what) { Debug.Log("Sound of " + gameObject.name + " " + what); }
     }
 
     public static class Application
